@@ -756,7 +756,12 @@ public class PlayerLevelController : MonoBehaviour
     }
     public void SplitSceneName(string newSceneName)
     {
-        DebugOnEditor.Log("[DEPRECATED] SplitSceneName: " + newSceneName);
+        // Unlike SetCurrentScene, this leaves the scene name and the mission stats index alone.
+        MissionsDatabase.MissionIndexInfo aux = missionsDatabase.GetMissionInfo(newSceneName);
+        currentChapter = aux.chapter;
+        currentAct = aux.act;
+        currentMission = aux.mission;
+        currentDifficult = aux.difficulty;
     }
 
     public void SetCurrentMissionStats(int newIndex)

@@ -23,7 +23,7 @@ namespace DraveZo
         {
             // Level 2 maps to levels[0]. The valid range is 2 to levels.Count + 1, and anything
             // else returns null.
-            if (levelIndex >= 2 && levelIndex < levels.Count + 1)
+            if (levelIndex >= 2 && levelIndex <= levels.Count + 1)
             {
                 return levels[levelIndex - 2].rewards;
             }

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class MenuSettingsController : MonoBehaviour
+{
+    public void RestartScene()
+    {
+        FXLoadingAnimationController.instance.LoadNextScene(SceneManager.GetActiveScene().name);
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class StagePointersProgress : MonoBehaviour
+{
+    int selectedMissionIndex;
+
+    public void SetSelectedMissionIndex(int newIndex)
+    {
+        selectedMissionIndex = newIndex;
+    }
+}
