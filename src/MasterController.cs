@@ -5,13 +5,13 @@ using UnityEngine;
 /// </summary>
 public class MasterController : MonoBehaviour
 {
-    public GameController GameController;
-    public UIController UIController;
-    public MenuSettingsController MenuSettingsController;
-    public StagePointersProgress StagePointersProgress;
-    public MenuLevelPlay MenuLevelPlay;
-    public GameOverController GameOverController;
-    public MenuUIController MenuUIController;
+    [SerializeField] GameController gameController;
+    [SerializeField] UIController uiController;
+    [SerializeField] MenuSettingsController menuSettingsController;
+    [SerializeField] StagePointersProgress stagePointersProgress;
+    [SerializeField] MenuLevelPlay menuLevelPlay;
+    [SerializeField] GameOverController gameOverController;
+    [SerializeField] MenuUIController menuUIController;
 
     [SerializeField, Tooltip("The boss's remaining share, 0 to 1.")]
     float bossProgress = 1f;
@@ -21,6 +21,41 @@ public class MasterController : MonoBehaviour
     private void Awake()
     {
         instance = this;
+    }
+
+    public GameController GameController
+    {
+        get { return gameController; }
+    }
+
+    public UIController UIController
+    {
+        get { return uiController; }
+    }
+
+    public MenuSettingsController MenuSettingsController
+    {
+        get { return menuSettingsController; }
+    }
+
+    public StagePointersProgress StagePointersProgress
+    {
+        get { return stagePointersProgress; }
+    }
+
+    public MenuLevelPlay MenuLevelPlay
+    {
+        get { return menuLevelPlay; }
+    }
+
+    public GameOverController GameOverController
+    {
+        get { return gameOverController; }
+    }
+
+    public MenuUIController MenuUIController
+    {
+        get { return menuUIController; }
     }
 
     public float GetBossProgress()

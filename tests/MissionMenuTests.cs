@@ -96,7 +96,7 @@ public class MissionMenuTests : SceneTest
     {
         StagePointersProgress stage = EngineHost.Build<StagePointersProgress>("StagePointersProgress");
         MenuLevelPlay play = EngineHost.Build<MenuLevelPlay>("MenuLevelPlay");
-        Master("StagePointersProgress", stage, "MenuLevelPlay", play);
+        Master("stagePointersProgress", stage, "menuLevelPlay", play);
         PanelFrontController list = MissionList();
         list.SetMissionButton("", 4, true, 0, 2, "C1_A2_M5_D2");
         list.GetMissionButtons[4].Action();

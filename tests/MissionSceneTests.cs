@@ -4,9 +4,9 @@ using Xunit;
 
 public class MissionSceneTests : SceneTest
 {
-    readonly Image fill = Ui<Image>();
-    readonly RectTransform pin = (RectTransform)new GameObject("PinYou").transform;
-    readonly GameObject bar = new GameObject("ProgressBar");
+    Image fill;
+    RectTransform pin;
+    GameObject bar;
 
     /// <summary>A mission whose camera path takes 10 s, and its progress bar on a 1000-wide canvas.</summary>
     PlayerProgressBarController ProgressBar(bool bossMission, float bossProgress)
@@ -15,8 +15,11 @@ public class MissionSceneTests : SceneTest
         camera.AddComponent<Animation>().clip = new AnimationClip { name = "MissionPath", length = 10f };
         var canvas = (RectTransform)new GameObject("Canvas").transform;
         canvas.sizeDelta = new Vector2(1000f, 200f);
+        bar = new GameObject("ProgressBar");
         bar.transform.SetParent(canvas);
-        Master("GameOverController", EngineHost.Build<GameOverController>("GameOverController", "bossMission", bossMission), "bossProgress", bossProgress);
+        fill = Ui<Image>(bar.transform);
+        pin = (RectTransform)new GameObject("PinYou").transform;
+        Master("gameOverController", EngineHost.Build<GameOverController>("GameOverController", "bossMission", bossMission), "bossProgress", bossProgress);
         return EngineHost.Build<PlayerProgressBarController>("PlayerProgressBar", "ProgressBarObj", bar, "fillImage", fill, "progressBarPinYou", pin);
     }
 

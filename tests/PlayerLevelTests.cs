@@ -21,7 +21,7 @@ public class PlayerLevelTests : SceneTest
     {
         Image currentBar = Ui<Image>(), newBar = Ui<Image>();
         GameObject levelUp = Inactive("LevelUp");
-        Master("MenuUIController", EngineHost.Build<MenuUIController>("MenuUIController", "currentXPBar", currentBar, "newXPBar", newBar, "levelUp", levelUp));
+        Master("menuUIController", EngineHost.Build<MenuUIController>("MenuUIController", "currentXPBar", currentBar, "newXPBar", newBar, "levelUp", levelUp));
         EngineHost.Build<AnalyticsController>("AnalyticsController");
         PlayerLevelController player = PlayerWithXP(1500, 900);
 
@@ -169,7 +169,7 @@ public class PlayerLevelTests : SceneTest
     {
         Open("C1_A2_M3_D2");
         GameController game = EngineHost.Build<GameController>("GameController", "score", 9500);
-        Master("GameController", game);
+        Master("gameController", game);
         PlayerLevelController player = Player();
 
         Assert.Equal(new[] { 8700, 9000, 11000 }, new[] { 0, 1, 2 }.Select(player.GetTopScores_SureShot));

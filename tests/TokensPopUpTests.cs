@@ -6,8 +6,7 @@ using Xunit;
 
 public class TokensPopUpTests : SceneTest
 {
-    GameObject store = Inactive("CurrencyPremiumStore");
-    GameObject errorMessage = new GameObject("ErrorMessage");
+    GameObject store, errorMessage;
 
     /// <summary>
     /// The popup and the services it calls. Tokens: 2 of 5 saved at time 0, one back every 300 s; the
@@ -18,6 +17,8 @@ public class TokensPopUpTests : SceneTest
         PlayerPrefsEncrypted.SetInt("PLR_currencyPremium", currencyPremium);
         PlayerPrefs.SetInt("PLR_tokens", 2);
         EngineHost.Step(174.3f);
+        store = Inactive("CurrencyPremiumStore");
+        errorMessage = new GameObject("ErrorMessage");
         EngineHost.Build<TextController>("TextController");
         EngineHost.Build<MenuManager>("MenuManager", "currencyPremiumStore", store);
         EngineHost.Build<PushNotificator>("PushNotificator");
@@ -110,8 +111,8 @@ public class TokensPopUpTests : SceneTest
         GameObject continueObject = new GameObject("ContinueScreen");
         continueObject.SetActive(continueScreen);
         GameController game = EngineHost.Build<GameController>("GameController", "playSessionEnded", ended, "playerIsDead", dead, "gamePaused", paused);
-        Master("GameController", game, "UIController", EngineHost.Build<UIController>("UIController", "continueScreen", continueObject),
-            "MenuSettingsController", EngineHost.Build<MenuSettingsController>("MenuSettingsController"));
+        Master("gameController", game, "uiController", EngineHost.Build<UIController>("UIController", "continueScreen", continueObject),
+            "menuSettingsController", EngineHost.Build<MenuSettingsController>("MenuSettingsController"));
         MenuLevelTokensPopUp popUp = PopUp(250);
         popUp.OpenPopUp();
         popUp.RecoverAllTokensByCurrencyPremium();
