@@ -8,8 +8,8 @@ using UnityEngine.UI;
 public class MissionButton : MonoBehaviour
 {
     //LOCAL COLORS
-    [SerializeField][Header("BUTTON COLORS")] Color activeButton = new Color(255, 176, 121);//orange color
-    [SerializeField] Color goldenButton = new Color(255, 215, 0);//gold color
+    [SerializeField][Header("BUTTON COLORS")] Color activeButton = new Color(255 / 255f, 176 / 255f, 121 / 255f);//orange color
+    [SerializeField] Color goldenButton = new Color(255 / 255f, 215 / 255f, 0);//gold color
 
     [SerializeField] Color inactiveButton;//to see the color edit "Color" option on its prefab
 

@@ -151,9 +151,8 @@ public class PanelFrontController : MonoBehaviour
     {
         for (i = 0; i < missionButtons.Count; i++)
         {
-            // Writes IsInteractable back to interactable, which also reflects any enclosing
-            // CanvasGroup, so buttons set off by DisableButtonsInteractable stay off.
-            missionButtons[i].myButton.interactable = missionButtons[i].myButton.IsInteractable();
+            // Only the buttons that SetMissionButton set active become interactable again.
+            missionButtons[i].myButton.interactable = missionButtons[i].GetButtonIsActive;
         }
     }
 

@@ -110,7 +110,8 @@ public class PlayerLevelController : MonoBehaviour
         }
         else
         {
-            Destroy(this);
+            Destroy(this.gameObject);
+            return;
         }
 
         // This must run before SetCurrentScene below. It fills the lookup dictionary, and the
@@ -168,6 +169,11 @@ public class PlayerLevelController : MonoBehaviour
     public void DeleteGameObject()
     {
         Destroy(this.gameObject);
+    }
+
+    private void OnDestroy()
+    {
+        RemoteSettings.Updated -= ReleaseDateUpdate;
     }
 
     /// <summary>
@@ -435,9 +441,9 @@ public class PlayerLevelController : MonoBehaviour
 
     public SaveDataMissionProgress GetMissionsSave(int chapterIndex, int actIndex, int indexTemp)
     {
-        // Index = (chapter-1)*(12*(act-1)) + indexTemp, where indexTemp is already a flat offset
-        // inside the act.
-        int temp = (chapterIndex - 1) * (12 * (actIndex - 1)) + (indexTemp);
+        // Index = (chapter-1)*36 + 12*(act-1) + indexTemp: three acts of 12 entries a chapter, and
+        // indexTemp is already a flat offset inside the act.
+        int temp = (chapterIndex - 1) * 36 + (12 * (actIndex - 1)) + (indexTemp);
         return SavedDataController.instance.saveDataOnJson.missions[temp];
     }
 
@@ -445,16 +451,16 @@ public class PlayerLevelController : MonoBehaviour
     public SaveDataMissionProgress GetMissionsSave(int chapterIndex, int actIndex, int missionIndex, int difficultyIndex)
     {
         // Mission-major layout with 3 difficulties per mission. Chapter 2, act 3, mission 2,
-        // difficulty 3 gives 1*24 + 3 + 2 = 29.
-        int temp = (chapterIndex - 1) * (12 * (actIndex - 1)) + (3 * (missionIndex - 1)) + (difficultyIndex - 1);
+        // difficulty 3 gives 36 + 24 + 3 + 2 = 65.
+        int temp = (chapterIndex - 1) * 36 + (12 * (actIndex - 1)) + (3 * (missionIndex - 1)) + (difficultyIndex - 1);
         return SavedDataController.instance.saveDataOnJson.missions[temp];
     }
 
     public SaveDataMissionProgress GetMissionsSaveSorted(int chapterIndex, int actIndex, int missionIndex, int difficultyIndex)
     {
         // Difficulty-major layout with 4 missions per difficulty. The same arguments as above give
-        // 1*24 + 8 + 1 = 33.
-        int temp = (chapterIndex - 1) * (12 * (actIndex - 1)) + (4 * (difficultyIndex - 1)) + (missionIndex-1);
+        // 36 + 24 + 8 + 1 = 69.
+        int temp = (chapterIndex - 1) * 36 + (12 * (actIndex - 1)) + (4 * (difficultyIndex - 1)) + (missionIndex-1);
         return SavedDataController.instance.saveDataOnJson.missions[temp];
     }
 

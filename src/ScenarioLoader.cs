@@ -34,6 +34,14 @@ public class ScenarioLoader : MonoBehaviour
         if (stringTemp == null)
             return;
 
+#if UNITY_EDITOR
+        // In edit mode SceneManager cannot load scenes; the editor opens the scenery's scene file.
+        if (!Application.isPlaying)
+        {
+            UnityEditor.SceneManagement.EditorSceneManager.OpenScene(GetScenarioPathByID(), UnityEditor.SceneManagement.OpenSceneMode.Additive);
+            return;
+        }
+#endif
         // Additive, so the mission scene stays loaded alongside its scenery.
         SceneManager.LoadScene(stringTemp, LoadSceneMode.Additive);
     }

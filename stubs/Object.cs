@@ -30,6 +30,7 @@ namespace UnityEngine
                 {
                     g.destroyed = true;
                     g.components.ForEach(c => c.destroyed = true);
+                    g.components.OfType<MonoBehaviour>().Where(mb => mb.life.awoken).ToList().ForEach(mb => mb.Call("OnDestroy"));
                     GameObject.all.Remove(g);
                 }
             }
@@ -37,6 +38,8 @@ namespace UnityEngine
             {
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
+                if (c is MonoBehaviour mb && mb.life.awoken)
+                    mb.Call("OnDestroy");
             }
         }
 
@@ -196,7 +199,7 @@ namespace UnityEngine
             }
         }
 
-        object Call(string method) => GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null)
+        internal object Call(string method) => GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null)
             ?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
 
         public Coroutine StartCoroutine(IEnumerator routine)

@@ -72,6 +72,9 @@ public class MissionMenuTests : SceneTest
         Assert.Equal(new[] { starUnlocked, starLocked, starLocked }, buttons[1].starImages.Select(s => s.sprite));
         Assert.True(Field<GameObject>(buttons[2], "tagNewMission").activeSelf);
         Assert.Equal(-95f, buttons[1].transform.localPosition.y);
+        list.DisableButtonsInteractable();
+        list.SetActiveButtonsInteractable();
+        Assert.Equal(new[] { true, true, true, false }, new[] { 0, 1, 2, 3 }.Select(i => buttons[i].myButton.interactable));
     }
 
     [Fact]

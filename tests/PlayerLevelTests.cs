@@ -112,6 +112,9 @@ public class PlayerLevelTests : SceneTest
         Assert.Equal("C1_A1_M2_D1", player.GetMissionsSave("C1_A1_M2").name);
         Assert.Equal("C1_A1_M6_D1", player.GetMissionsSave(1, 1, 5).name);
         Assert.Equal("C1_A1_M4_D1", player.GetMissionsSave(1, 1, 2, 1).name);
+        Assert.Equal("C1_A2_M6_D2", player.GetMissionsSave(1, 2, 5).name);
+        Assert.Equal("C1_A3_M4_D3", player.GetMissionsSave(1, 3, 2, 1).name);
+        Assert.Equal("C1_A2_M6_D2", player.GetMissionsSaveSorted(1, 2, 2, 2).name);
         Assert.Equal("C1_A1_M1_D1", player.GetPreviousMissionSave("C1_A1_M2").name);
         Assert.Equal("C1_A2_M1_D2", player.GetNextMissionSave("C1_A1_M12").name);
         Assert.True(player.CompareNextMissionAct("C1_A1_M11_D1"));

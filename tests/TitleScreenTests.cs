@@ -24,6 +24,13 @@ public class TitleScreenTests : SceneTest
         Assert.Equal(new[] { "C1_A1_M1_D1", "C1_A1_Scenario" }, EngineHost.LoadedScenes);
         Assert.Equal("C1_A1_M1_D1", PlayerLevelController.instance.GetCurrentScene());
         Assert.False(title.GetCanLoad());
+
+        // Back on the title scene, its copy of the player object gives way to the kept one.
+        PlayerLevelController kept = PlayerLevelController.instance;
+        Open("Title");
+        PlayerLevelController copy = Player();
+        Assert.Same(kept, PlayerLevelController.instance);
+        Assert.False(copy.gameObject);
     }
 
     [Fact]
