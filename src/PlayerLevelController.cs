@@ -67,7 +67,7 @@ public class PlayerLevelController : MonoBehaviour
     public static int howManyTimesAIDied;
     public static bool playsAsRealPlayer = false;
     public static string missionAIGotStuck;
-    private MissionsDatabase _missionDatabaseTemp;
+    private MissionsDatabase _missionsDatabase;
 
     public int releaseDay { get; private set; }
     public int releaseMonth { get; private set; }
@@ -79,11 +79,11 @@ public class PlayerLevelController : MonoBehaviour
     {
         get
         {
-            if (_missionDatabaseTemp == null)
+            if (_missionsDatabase == null)
             {
-                _missionDatabaseTemp = Resources.Load<MissionsDatabase>("Databases/MissionsDatabase");
+                _missionsDatabase = Resources.Load<MissionsDatabase>("Databases/MissionsDatabase");
             }
-            return _missionDatabaseTemp;
+            return _missionsDatabase;
         }
     }
 
@@ -587,7 +587,7 @@ public class PlayerLevelController : MonoBehaviour
     {
         // Reads the backing field, not the property. This relies on Awake having loaded the
         // database first.
-        MissionsDatabase.MissionIndexInfo aux = _missionDatabaseTemp.GetMissionInfo(sceneName);
+        MissionsDatabase.MissionIndexInfo aux = _missionsDatabase.GetMissionInfo(sceneName);
         currentChapter = aux.chapter;
         currentAct = aux.act;
         currentMission = aux.mission;
