@@ -50,7 +50,7 @@ public class MenuLevelTokensPopUp : MonoBehaviour
         referencesIsSet = true;
 
         //Set Notifications Toggle
-        notifyTokenToggle.isOn = PlayerPrefs.GetInt("CFG_notifyTokenToggle", 1) == 1 ? true : false;
+        notifyTokenToggle.isOn = PlayerPrefs.GetInt("CFG_notifyTokenToggle", 1) == 1;
         // The saved toggle value is applied before this listener is added, so loading it does not
         // schedule or cancel a notification.
         notifyTokenToggle.onValueChanged.AddListener((bool a) => { ActivateToggle(); });
@@ -196,7 +196,7 @@ public class MenuLevelTokensPopUp : MonoBehaviour
         // Abs shows a negative time as positive. Minutes are not wrapped into hours, e.g. 125.7
         // becomes "02:05" and 3700 becomes "61:40".
         timeLeftInSeconds = Mathf.Abs(MenuManager.instance.GetTimeForNextToken());
-        minutes = Mathf.Floor((int)timeLeftInSeconds / 60).ToString("00");
+        minutes = ((int)timeLeftInSeconds / 60).ToString("00");
         seconds = ((int)timeLeftInSeconds % 60).ToString("00");
         popUpTimeNumber.text = minutes + ":" + seconds;
     }

@@ -521,7 +521,7 @@ public class PlayerLevelController : MonoBehaviour
             {
                 // Character 4 is the act digit in names built as "C{chapter}_A{act}...", so this
                 // holds only for single-digit chapters. Both names need at least 5 characters.
-                return missionNameTemp.ToCharArray()[4] == SavedDataController.instance.saveDataOnJson.missions[i + 1].name.ToCharArray()[4] ? true : false;
+                return missionNameTemp[4] == SavedDataController.instance.saveDataOnJson.missions[i + 1].name[4];
             }
         }
 
@@ -687,7 +687,7 @@ public class PlayerLevelController : MonoBehaviour
         aux.Append(currentAct.ToString());
         aux.Append("_M");
         aux.Append(currentMission.ToString());
-        aux.Append("_D".ToString());
+        aux.Append("_D");
         aux.Append(currentDifficult.ToString());
         return aux.ToString();
     }
@@ -895,14 +895,13 @@ public class PlayerLevelController : MonoBehaviour
 
     public void ReleaseDateUpdate()
     {
-        string key = string.Empty;
         // Current values are passed as defaults, so keys missing from the remote settings keep
         // their previous values.
-        releaseDay = RemoteSettings.GetInt("releaseDay" + key, releaseDay);
-        releaseMonth = RemoteSettings.GetInt("releaseMonth" + key, releaseMonth);
-        releaseYear = RemoteSettings.GetInt("releaseYear" + key, releaseYear);
-        releaseMissionName = RemoteSettings.GetString("releaseMissionName" + key, releaseMissionName);
-        releaseVersion = RemoteSettings.GetFloat("releaseVersion" + key, releaseVersion);
+        releaseDay = RemoteSettings.GetInt("releaseDay", releaseDay);
+        releaseMonth = RemoteSettings.GetInt("releaseMonth", releaseMonth);
+        releaseYear = RemoteSettings.GetInt("releaseYear", releaseYear);
+        releaseMissionName = RemoteSettings.GetString("releaseMissionName", releaseMissionName);
+        releaseVersion = RemoteSettings.GetFloat("releaseVersion", releaseVersion);
     }
 
     #endregion
